@@ -1,0 +1,25 @@
+using System.Windows.Controls;
+using Solroto.Core.Commons.Models.Activity;
+using Solroto.Services.MessageHub.Messages.Activities;
+using Solroto.ViewModel.CommonComponents.Activity;
+using Solroto.ViewModel.Enums.Activity;
+
+namespace Solroto.View.Views.Container
+{
+    /// <summary>
+    /// Interaction logic for CreateContainerView.xaml
+    /// </summary>
+    public partial class CreateContainerView : UserControl
+    {
+        #region ctor
+
+        /// <summary>
+        /// Vault creation view; no code-behind logic, everything is bound in XAML.
+        /// </summary>
+        public CreateContainerView()
+        {
+            InitializeComponent();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Solroto.Mount.Commons.Enums
+{
+    /// <summary>
+    /// Bit flags: combine with OR; Default (zero) means no capability is set.
+    /// </summary>
+    [Flags]
+    public enum MountServiceCapabilities
+    {
+        Default = 0,
+        UserInterface = 1 << 0
+    }
+}

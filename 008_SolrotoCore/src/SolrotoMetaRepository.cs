@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using AbLog.Commons.Interfaces;
+using Solroto.Core.Commons.Storage.Interfaces;
+using Solroto.Core.Models.Meta;
+using Solroto.Helper.Converters;
+
+namespace Solroto.Core;
+
+/// <summary>
+/// Stores records in one JSON file and keeps a set in memory. Every change rewrites the whole file,
+/// and the next read reloads it from disk.
+/// </summary>
+public class SolrotoMetaRepository : IRepository<SolrotoMeta>
+{
+    public event Action<SolrotoMeta> OnItemAdded;
+
+    public event Action<SolrotoMeta> OnItemRemoved;
+
+    public event Action<SolrotoMeta> OnItemUpdated;
+    /// <summary>
+    /// The lock is static, so all repository instances in the process share it, including ones that
+    /// point at different files.
+    /// </summary>
+    private static readonly object _locky = new();
+    private readonly IAbLog? _log;
+    private HashSet<SolrotoMeta> _solrotoMetas = new();
+    /// <summary>
+    /// Starts true so the first read loads from disk. When the constructor writes a new file, that
+    /// first read loads the empty set back.
+    /// </summary>
+    private bool _dirty = true;
+
+    public SolrotoMetaRepository(string filePath, IAbLog? log)
+    {
+        CompletePath = filePath;
+        _log = log;
+        // A missing file or a zero-length file is replaced with an empty JSON array before
+        // anything is read.
+        if (!File.Exists(CompletePath) || File.ReadAllText(CompletePath) == string.Empty)
+        {
+            SerializeToFile();
+            return;
+        }
+
+        _solrotoMetas = SerializeFromFile();
+    }
+
+    public string CompletePath { get; }
+
+    public void Add(SolrotoMeta item, bool suppressEvent = false)
+    {
+        lock (_locky)
+        {
+            _solrotoMetas.Add(item);
+            SerializeToFile();
+            _dirty = true;
+        }
+
+        // Listeners are called outside the lock, so a handler can call back into the repository
+        // without deadlocking on the shared lock.
+        if (!suppressEvent) OnItemAdded?.Invoke(item);
+    }
+
+    public void Delete(SolrotoMeta item, bool suppressEvent = false)
+    {
+        lock (_locky)
+        {
+            _solrotoMetas.RemoveWhere(p => p.Id == item.Id);
+            SerializeToFile();
+            _dirty = true;
+        }
+
+        if (!suppressEvent) OnItemRemoved?.Invoke(item);
+    }
+
+    public void Delete(Guid id, bool suppressEvent = false)
+    {
+        // The record is fetched before removal so listeners get the stored object. If no record
+        // matches the id, they get null.
+        SolrotoMeta removed = GetById(id);
+        lock (_locky)
+        {
+            _solrotoMetas.RemoveWhere(p => p.Id == id);
+            SerializeToFile();
+            _dirty = true;
+        }
+
+        if (!suppressEvent) OnItemRemoved?.Invoke(removed);
+    }
+
+    public IQueryable<SolrotoMeta> GetAll()
+    {
+        IQueryable<SolrotoMeta>? result = null;
+        lock (_locky)
+        {
+            if (_dirty)
+            {
+                _solrotoMetas = SerializeFromFile();
+                _dirty = false;
+            }
+
+            result = _solrotoMetas.AsQueryable();
+        }
+
+        return result;
+    }
+
+    public SolrotoMeta GetById(Guid id)
+    {
+        SolrotoMeta? result = null;
+        lock (_locky)
+        {
+            if (_dirty)
+            {
+                _solrotoMetas = SerializeFromFile();
+                _dirty = false;
+            }
+
+            result = _solrotoMetas.SingleOrDefault(p => p.Id == id);
+        }
+
+        return result;
+    }
+
+    public void Update(SolrotoMeta item, bool suppressEvent = false)
+    {
+        if (_dirty)
+            lock (_locky)
+            {
+                _solrotoMetas = SerializeFromFile();
+                _dirty = false;
+            }
+
+        // This check runs outside the lock, so a change from another thread between here and
+        // Delete is not seen.
+        if (_solrotoMetas.Any(p => p.Id == item.Id))
+        {
+            // Delete and Add each take the lock separately, so another reader can briefly see the
+            // set without this record.
+            Delete(item.Id, true);
+            Add(item, true);
+            lock (_locky)
+            {
+                SerializeToFile();
+            }
+
+            if (!suppressEvent) OnItemUpdated?.Invoke(item);
+        }
+        else
+        {
+            throw new KeyNotFoundException($"Could not find element {item.Id}");
+        }
+    }
+
+
+    private HashSet<SolrotoMeta> SerializeFromFile()
+    {
+        _log?.Info($"Deserializing containers from: {CompletePath}");
+        var rawJson = File.ReadAllText(CompletePath);
+
+        var options = new JsonSerializerOptions();
+        options.Converters.Add(new ColorJsonConverter());
+        var result = JsonSerializer.Deserialize<HashSet<SolrotoMeta>>(rawJson);
+        _log?.Info($"Deserialized {result.Count} containers.");
+        return result;
+    }
+
+    private void SerializeToFile()
+    {
+        _log?.Info($"Serializing {_solrotoMetas.Count} containers to: {CompletePath}");
+        Directory.CreateDirectory(Path.GetDirectoryName(CompletePath));
+        File.WriteAllText(CompletePath, JsonSerializer.Serialize(_solrotoMetas));
+    }
+
+
+    public void BeginTransaction()
+    {
+        throw new NotSupportedException();
+    }
+
+    public void Commit()
+    {
+        throw new NotSupportedException();
+    }
+
+    public void Rollback()
+    {
+        throw new NotSupportedException();
+    }
+}
