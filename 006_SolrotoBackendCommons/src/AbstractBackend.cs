@@ -6,9 +6,7 @@ using Solroto.Backend.Commons.Models;
 using Solroto.Core.Commons.Models;
 using Solroto.Backend.Commons.Interfaces;
 using Solroto.Backend.Commons.Interfaces.Operators;
-using Solroto.Core.Commons.Extensions;
 using Solroto.Core.Commons.Models.Progress;
-using Solroto.Core.Commons.Models.Exceptions;
 using Solroto.Helper;
 
 namespace Solroto.Backend.Commons
@@ -75,6 +73,7 @@ namespace Solroto.Backend.Commons
 
         public void CreateContainer(ulong sizeInBytes, bool dynamicSize, SecureString password)
         {
+            CreateContainer(sizeInBytes, dynamicSize, password, null);
         }
 
         public void SetContainerSize(long sizeInBytes)

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using CytaLin.Commons.Interfaces;
+using AbLog.Commons.Interfaces;
 using Solroto.Core;
 using Solroto.Core.Commons;
 using Solroto.Core.Commons.Storage.Interfaces;
 using Solroto.Core.Models.Meta;
 using Solroto.Mount.Commons.Enums;
-using Solroto.Mount.Commons.Extensions.System.IO;
 using Solroto.Mount.Commons.Interfaces;
 
 namespace Solroto.Mount.Services.Vera
@@ -19,14 +18,14 @@ namespace Solroto.Mount.Services.Vera
     /// </summary>
     public class VeraMountPointService : IMountPointService
     {
-        private readonly ICytaLin _cytaLin;
+        private readonly IAbLog _cytaLin;
         private readonly IRepository<SolrotoMeta> _metaRepository;
 
         [DllImport("kernel32.dll", EntryPoint = "GetLogicalDrives", SetLastError = true)]
         internal static extern int GetLogicalDrives();
 
         public VeraMountPointService(
-            ICytaLin cytaLin,
+            IAbLog cytaLin,
             IRepository<SolrotoMeta> metaRepository)
         {
             _cytaLin = cytaLin;

@@ -1,6 +1,6 @@
 using System;
 using System.Security;
-using CytaLin.Commons.Interfaces;
+using AbLog.Commons.Interfaces;
 using Solroto.Backend.Commons.Interfaces;
 using Solroto.Core.Commons.Models.Mount;
 using Solroto.Core.Commons.Providers.Interfaces;
@@ -20,7 +20,7 @@ namespace Solroto.Mount.Services.Vera
     {
         private readonly MountMeta _mountMeta;
         private readonly IDateTimeProvider _dateTimeProvider;
-        private readonly ICytaLin _logger;
+        private readonly IAbLog _logger;
         private readonly VeraCryptWrapper _veraCrypt;
         public override Guid ServiceId { get; }
         public override MountServiceCapabilities MountServiceCapabilities { get; }
@@ -28,7 +28,7 @@ namespace Solroto.Mount.Services.Vera
         public VeraMountService(
             MountMeta mountMeta,
             IDateTimeProvider dateTimeProvider,
-            ICytaLin logger) : base(mountMeta)
+            IAbLog logger) : base(mountMeta)
         {
             _mountMeta = mountMeta;
             _dateTimeProvider = dateTimeProvider;

@@ -6,7 +6,7 @@ using Solroto.Backend.Services.Vera.Builders;
 using Solroto.Backend.Services.Vera.Operators;
 using Solroto.Core.Commons.Providers.Interfaces;
 using VeraCrypt.Interop;
-using CytaLin.Commons.Interfaces;
+using AbLog.Commons.Interfaces;
 
 namespace Solroto.Backend.Services.Vera.Factories
 {
@@ -22,7 +22,7 @@ namespace Solroto.Backend.Services.Vera.Factories
         private readonly string _name;
         private readonly IDateTimeProvider _dateTimeProvider;
 
-        public VeraBackendFactory(string source, string name, IDateTimeProvider dateTimeProvider, ICytaLin logger)
+        public VeraBackendFactory(string source, string name, IDateTimeProvider dateTimeProvider, IAbLog logger)
         {
             _source = source;
             _name = name;

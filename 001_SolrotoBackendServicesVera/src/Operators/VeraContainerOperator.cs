@@ -3,7 +3,7 @@ using Solroto.Core.Commons.Models.Progress;
 using System;
 using System.Security;
 using VeraCrypt.Interop;
-using CytaLin.Commons.Interfaces;
+using AbLog.Commons.Interfaces;
 
 namespace Solroto.Backend.Services.Vera.Operators
 {
@@ -12,8 +12,8 @@ namespace Solroto.Backend.Services.Vera.Operators
         public string Source { get; }
         private VeraCryptWrapper _veraCrypt;
 
-        private ICytaLin _logger;
-        public VeraContainerOperator(string source, ICytaLin logger)
+        private IAbLog _logger;
+        public VeraContainerOperator(string source, IAbLog logger)
         {
             Source = source;
             _logger = logger;

@@ -1,13 +1,7 @@
 using AbLog.Commons.Interfaces;
 using Solroto.Backend;
-using Solroto.Backend.Commons.Constants;
-using Solroto.Backend.Commons.Constants.Exceptions;
-using Solroto.Backend.Commons.Exceptions;
 using Solroto.Backend.Commons.Interfaces;
 using Solroto.Backend.Commons.Models;
-using Solroto.Container.Commons.Constants;
-using Solroto.Container.Commons.Constants.Exceptions;
-using Solroto.Container.Commons.Exceptions;
 using Solroto.Container.Commons.Models;
 using Solroto.Core.Commons.Providers.Interfaces;
 using Solroto.Mount.Commons.Interfaces;

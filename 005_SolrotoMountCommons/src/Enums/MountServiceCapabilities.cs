@@ -9,6 +9,7 @@ namespace Solroto.Mount.Commons.Enums
     public enum MountServiceCapabilities
     {
         Default = 0,
-        UserInterface = 1 << 0
+        UserInterface = 1 << 0,
+        AdminRequired = 1 << 1
     }
 }
