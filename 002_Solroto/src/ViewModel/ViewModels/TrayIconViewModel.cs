@@ -1,9 +1,9 @@
 using Easy.MessageHub;
 
-using AlbeLix.Commands;
+using AbCommons.Commands;
 using MinoDor;
 
-using CytaLin.Commons.Interfaces;
+using AbLog.Commons.Interfaces;
 using Solroto.Core.Commons.Storage.Interfaces;
 using Solroto.Core.Models.Meta;
 using Solroto.ViewModel.Base;
@@ -20,7 +20,7 @@ namespace Solroto.ViewModel.ViewModels
         public ICommand ExitApplicationCommand { get; }
         public string ApplicationName { get; }
 
-        public TrayIconViewModel(ICytaLin logger, IMessageHub messageHub, IRepository<SolrotoMeta> repository) : base(logger, messageHub)
+        public TrayIconViewModel(IAbLog logger, IMessageHub messageHub, IRepository<SolrotoMeta> repository) : base(logger, messageHub)
         {
             // Read once at construction, so the tray label won't follow later changes to the name.
             ApplicationName = AbstractApplication.AppInformation.AppName;

@@ -7,9 +7,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
-using AlbeLix.Commands;
-using AlbeLix.Helper;
-using CytaLin.Commons.Interfaces;
+using AbCommons.Commands;
+using AbCommons.Helper;
+using AbLog.Commons.Interfaces;
 using Solroto.Controls.Wizard.Routing.Context;
 using Solroto.Core;
 using Solroto.Core.Commons;
@@ -344,7 +344,7 @@ public class EditContainerViewModel : SolrotoBaseViewModel
     /// <param name="mountPointService">The <see cref="IMountPointService" /> instance.</param>
     /// <param name="settingsService">The <see cref="ISettingsService" /> instance.</param>
     /// <param name="solrotoMetaRepository">The <see cref="IRepository{TItem}" />.</param>
-    public EditContainerViewModel(ICytaLin logger, IMessageHub messageHub, IMountPointService mountPointService,
+    public EditContainerViewModel(IAbLog logger, IMessageHub messageHub, IMountPointService mountPointService,
         ISettingsService settingsService, IDateTimeProvider dateTimeProvider, ITranslationService translationService, IRepository<SolrotoMeta> solrotoMetaRepository, IDialogService dialogService)
         : base(logger, messageHub)
     {

@@ -4,9 +4,9 @@ using System.IO;
 using System.Security;
 using System.Windows;
 using System.Windows.Input;
-using AlbeLix.Commands;
-using AlbeLix.Helper;
-using CytaLin.Commons.Interfaces;
+using AbCommons.Commands;
+using AbCommons.Helper;
+using AbLog.Commons.Interfaces;
 using Solroto.Container;
 using Solroto.Container.Builders;
 using Solroto.Core.Commons;
@@ -191,7 +191,7 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
         /// <param name="solrotoMetaRepository"><see cref="IRepository{TItem}" />.</param>
     /// <param name="solrotoDateTimeProvider"></param>
     public ImportContainerViewModel(
-        ICytaLin logger,
+        IAbLog logger,
         IMessageHub messageHub,
         IDialogService dialogService,
         ITranslationService translationService,
