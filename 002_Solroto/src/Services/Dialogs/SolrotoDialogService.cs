@@ -240,7 +240,7 @@ namespace Solroto.Services.Dialogs
         /// <param name="messageBoxButton">The message box button.</param>
 		/// <param name="customOKText">The custom OK text.</param>
         /// <returns></returns>
-        public async Task<MessageBoxResult> ShowMessagebox(string title, string text, MessageBoxButton messageBoxButton, string customOKText = null)
+        public async Task<MessageBoxResult> ShowMessagebox(string title, string text, MessageBoxButton messageBoxButton = MessageBoxButton.OK, string customOKText = null)
         {
             _log?.Info($"[{title}] {text}");
             MessageBoxResult result = await AbMessageBox.ShowInternalAsync(text,

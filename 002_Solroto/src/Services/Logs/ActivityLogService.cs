@@ -396,7 +396,7 @@ namespace Solroto.Services.Logs
         {
             try
             {
-                var upgrader = DeployChanges.To.SQLiteDatabase(_dbConnectionString)
+                var upgrader = DeployChanges.To.SqliteDatabase(_dbConnectionString)
                     .WithScriptsEmbeddedInAssembly(typeof(ActivityLogService).Assembly)
                     .Build();
 

@@ -2,7 +2,6 @@ using Solroto.ViewModel.Interfaces;
 using Solroto.ViewModel.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
-using Solroto.ViewModel.Enums;
 
 namespace Solroto.View.Views
 {

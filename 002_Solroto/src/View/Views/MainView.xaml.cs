@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Solroto.View.Commons.Interfaces;
 
 namespace Solroto.View.Views
 {

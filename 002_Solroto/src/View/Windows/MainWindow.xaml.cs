@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Solroto.Core.Commons.Models.Container;
 using Solroto.Services.Interfaces;
 using Solroto.Services.MessageHub.Messages.Containers;
 using Solroto.ViewModel.Interfaces;

@@ -10,6 +10,7 @@ using Solroto.ViewModel.ViewModels.Container;
 using System;
 using System.ComponentModel;
 using System.Windows;
+using IContainer = Autofac.IContainer;
 
 #pragma warning disable 1591
 

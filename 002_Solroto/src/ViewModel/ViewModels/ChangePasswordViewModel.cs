@@ -1,5 +1,4 @@
 using AbCommons.Commands;
-using AbCommons.ViewModels;
 using AbLog.Commons.Interfaces;
 using Solroto.Container;
 using Solroto.Container.Builders;
@@ -9,7 +8,6 @@ using Solroto.Services.Interfaces.DispatcherService;
 using Solroto.Services.Interfaces.Translation;
 using Solroto.Services.MessageHub.Messages.Views;
 using Solroto.ViewModel.Base;
-using Solroto.ViewModel.Enums;
 using Solroto.ViewModel.Interfaces;
 using Easy.MessageHub;
 using System;

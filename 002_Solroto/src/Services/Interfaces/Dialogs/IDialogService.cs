@@ -26,7 +26,7 @@ namespace Solroto.Services.Interfaces.Dialogs
 
 		Task<MessageBoxResult> ShowStatusMessagebox(string title, string text, MessageBoxButton messageBoxButton, string customOKText = null, string panelName = null);
 
-		Task<MessageBoxResult> ShowMessagebox(string title, string text, MessageBoxButton messageBoxButton, string customOKText = null);
+		Task<MessageBoxResult> ShowMessagebox(string title, string text, MessageBoxButton messageBoxButton = MessageBoxButton.OK, string customOKText = null);
 
 		Task<MessageBoxResult> ShowMessagebox(string title, string text, MessageBoxButton messageBoxButton, AbMessageBoxImage messageBoxImage, string customOKText = null);
 

@@ -1,8 +1,4 @@
 using System.Windows.Controls;
-using Solroto.Core.Commons.Models.Activity;
-using Solroto.Services.MessageHub.Messages.Activities;
-using Solroto.ViewModel.CommonComponents.Activity;
-using Solroto.ViewModel.Enums.Activity;
 
 namespace Solroto.View.Views.Container
 {

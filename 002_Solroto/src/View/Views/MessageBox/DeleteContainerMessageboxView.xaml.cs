@@ -1,15 +1,11 @@
 using AbGui.Controls.Dialogs.AbMessageBox.Interfaces;
-using Solroto.Core.Arguments.Container;
-using Solroto.Core.Models.Container;
 using Solroto.Core.Models.Meta;
-using Solroto.ViewModel.Interfaces.Translation;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using Easy.MessageHub;
 using Solroto.Services.MessageHub.Messages.Containers;
-using Solroto.Services.Interfaces.Container;
 using Solroto.Services.Interfaces.Translation;
 
 namespace Solroto.View.Views.MessageBox

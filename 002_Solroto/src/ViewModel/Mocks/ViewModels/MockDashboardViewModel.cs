@@ -34,6 +34,14 @@ namespace Solroto.ViewModel.Mocks.ViewModels
         /// <inheritdoc />
         public bool HasContainers { get; set; }
 
+        System.Collections.Generic.IEnumerable<IContainerViewModel> IDashboardViewModel.SolrotoContainers => SolrotoContainers;
+
+        public System.Threading.Tasks.Task<bool> RequestClose() => System.Threading.Tasks.Task.FromResult(true);
+
+        public void CleanupActivityLog()
+        {
+        }
+
         /// <inheritdoc />
         public MockDashboardViewModel()
         {

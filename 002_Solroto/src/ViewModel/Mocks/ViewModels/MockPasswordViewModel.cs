@@ -39,5 +39,7 @@ namespace Solroto.ViewModel.Mocks.ViewModels
 
         /// <inheritdoc />
         public event Action OnClearPassword = () => { };
+
+        public event Action OnFocusPasswordBox = () => { };
     }
 }

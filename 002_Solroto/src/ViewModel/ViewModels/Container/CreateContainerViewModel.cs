@@ -1,3 +1,4 @@
+using Solroto.Container;
 using Solroto.Container.Builders;
 using Solroto.Controls;
 using Solroto.Core.Commons.Models.Progress;
@@ -251,7 +252,7 @@ namespace Solroto.ViewModel.ViewModels.Container
         /// </summary>
         private void ProgressUpdate(ProgressUpdateArgs arg)
         {
-            if (arg.CurrentTask == ProgressTasks.CreateContainer)
+            if (arg.CurrentTask == ProgressTasks.CREATE_CONTAINER)
                 this._dispatcherService.BeginInvoke(() => EvaluateCreateContainerSubTask(arg));
         }
 
@@ -262,32 +263,32 @@ namespace Solroto.ViewModel.ViewModels.Container
             switch (arg.CurrentSubTask)
             {
                 // Success also navigates back to the dashboard.
-                case ProgressSubTasks.Success:
+                case ProgressSubTasks.SUCCESS:
                     this.SetOverallProgress(arg.currentPosition, arg.totalPosition, this._translationService.GetTranslation("Solroto.StatusMessage.CreateContainer.Overall.Success"));
                     this.SetOperationProgress(0, 100, string.Empty);
                     _ = this.Publish(new ShowDashboardView());
                     break;
-                case ProgressSubTasks.Initialize:
+                case ProgressSubTasks.INITIALIZE:
                     this.SetOverallProgress(arg.currentPosition, arg.totalPosition, this._translationService.GetTranslation("Solroto.StatusMessage.CreateContainer.Overall.Initialize"));
                     this.SetOperationProgress(0, 100, string.Empty);
                     break;
-                case ProgressSubTasks.AttachDriver:
+                case ProgressSubTasks.ATTACH_DRIVER:
                     this.SetOverallProgress(arg.currentPosition, arg.totalPosition, this._translationService.GetTranslation("Solroto.StatusMessage.CreateContainer.Overall.AttachDriver"));
                     this.SetOperationProgress(0, 100, string.Empty);
                     break;
-                case ProgressSubTasks.CreateTemporaryHeader:
+                case ProgressSubTasks.CREATE_TEMPORARY_HEADER:
                     this.SetOverallProgress(arg.currentPosition, arg.totalPosition, this._translationService.GetTranslation("Solroto.StatusMessage.CreateContainer.Overall.CreateTemporaryHeader"));
                     this.SetOperationProgress(0, 100, string.Empty);
                     break;
-                case ProgressSubTasks.PreallocateContainer:
+                case ProgressSubTasks.PREALLOCATE_CONTAINER:
                     this.SetOverallProgress(arg.currentPosition, arg.totalPosition, this._translationService.GetTranslation("Solroto.StatusMessage.CreateContainer.Overall.PreallocateContainer"));
                     this.SetOperationProgress(0, 100, string.Empty);
                     break;
-                case ProgressSubTasks.WriteHeader:
+                case ProgressSubTasks.WRITE_HEADER:
                     this.SetOverallProgress(arg.currentPosition, arg.totalPosition, this._translationService.GetTranslation("Solroto.StatusMessage.CreateContainer.Overall.WriteHeader"));
                     this.SetOperationProgress(0, 100, string.Empty);
                     break;
-                case ProgressSubTasks.FormatContainer:
+                case ProgressSubTasks.FORMAT_CONTAINER:
                     // Skips the division at position 0, which also avoids 0/0 when the total is 0;
                     // a nonzero position with a zero total would give infinity.
                     if (arg.currentSubTaskPosition != 0)

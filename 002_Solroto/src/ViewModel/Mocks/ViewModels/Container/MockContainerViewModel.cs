@@ -90,5 +90,9 @@ namespace Solroto.ViewModel.Mocks.ViewModels.Container
         public void UnMount()
         {
         }
+
+        public void UnMount(Model.Enums.ContainerEventOption option)
+        {
+        }
     }
 }

@@ -6,11 +6,8 @@ namespace Solroto.ViewModel.Mocks.ViewModels.Container.WizardPages
     using System.Windows;
     using System.Windows.Input;
     using AbCommons.Commands;
-    using AbGui.Commons.MessageBox;
-    using AbLanguage.Commons.Interfaces;
     using AbLog.Commons.Interfaces;
     using Solroto.Backend.Commons;
-    using Solroto.Commons.Managers;
     using Solroto.Controls.Wizard.Controllers;
     using Solroto.Controls.Wizard.Models;
     using Solroto.Controls.Wizard.ViewModel.Interfaces;

@@ -3,10 +3,7 @@ namespace Solroto.ViewModel.Mocks.ViewModels.Container.WizardPages
     using System;
     using System.Security;
     using System.Threading.Tasks;
-    using AbGui.Commons.MessageBox;
-    using AbLanguage.Commons.Interfaces;
     using Solroto.Backend.Commons;
-    using Solroto.Commons.Managers;
     using Solroto.Controls.Wizard.Controllers;
     using Solroto.Controls.Wizard.Models;
     using Solroto.Controls.Wizard.ViewModel.Interfaces;

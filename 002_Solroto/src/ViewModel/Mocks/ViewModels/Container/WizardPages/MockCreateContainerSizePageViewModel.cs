@@ -4,8 +4,6 @@ namespace Solroto.ViewModel.Mocks.ViewModels.Container.WizardPages
     using System.Threading.Tasks;
     using System.Windows.Input;
     using System.Windows.Media.Effects;
-    using AbCommons.Extensions;
-    using AbCommons.Tools.FileSystem;
     using Solroto.Controls;
     using Solroto.Controls.Wizard.Controllers;
     using Solroto.Controls.Wizard.Models;
