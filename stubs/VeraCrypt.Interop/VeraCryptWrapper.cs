@@ -136,6 +136,14 @@ namespace VeraCrypt.Interop
             Report(MountTasks.MOUNT_FINALIZED, MountErrorCodes.MOUNT_SUCCESS);
         }
 
+        /// <summary>
+        /// The version of VeraCrypt this stands for, 1.26, written as VeraCrypt writes it (0x0126).
+        /// </summary>
+        public int GetVersion() => 0x0126;
+
+        public bool IsMountedVolume(string path) =>
+            MountedVolumes.Values.Contains(Path.GetFullPath(path), StringComparer.OrdinalIgnoreCase);
+
         public void Unmount(int driveIndex)
         {
             if (MountedVolumes.TryRemove(driveIndex, out var path))

@@ -253,7 +253,8 @@ namespace Solroto.Services.Logs
                     // yet.
                     var lastDirectory = _settingsService.Get("lastlogexportdirectory") as string ?? Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                     var defaultFileName = _translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.ExportLog.DefaultFileName") + "_" + msg.ContainerName + ".txt";
-                    var fileName = _dialogService.ShowSaveFileDialog(lastDirectory, defaultFileName, "Text | *.txt");
+                    // A WPF dialog runs on the UI thread only, so it is asked for there.
+                    var fileName = Application.Current.Dispatcher.Invoke(() => _dialogService.ShowSaveFileDialog(lastDirectory, defaultFileName, "Text | *.txt"));
 
                     if (!string.IsNullOrWhiteSpace(fileName))
                     {
@@ -277,8 +278,9 @@ namespace Solroto.Services.Logs
                             _translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.OpenLogFile.Content"), MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
                             _log?.Info("Opening Log file");
-                            // Opens the file with the program the shell associates with .txt.
-                            Process.Start(fileName);
+                            // Opens the file with the program the shell associates with .txt;
+                            // .NET starts it through the shell only when asked to.
+                            Process.Start(new ProcessStartInfo(fileName) { UseShellExecute = true });
                         }
                     }
                 }

@@ -1,0 +1,16 @@
+CREATE TABLE ContainerEvents (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    ContainerId TEXT NOT NULL,
+    Type INTEGER NOT NULL,
+    Option INTEGER NOT NULL,
+    TimeStamp DATETIME NOT NULL
+);
+
+CREATE TABLE FileEvents (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    ContainerId TEXT NOT NULL,
+    OldPath TEXT,
+    NewPath TEXT,
+    Type INTEGER NOT NULL,
+    TimeStamp DATETIME NOT NULL
+);
