@@ -2,6 +2,7 @@
 // published message to every subscriber of its type, in the order they subscribed.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 
 namespace Easy.MessageHub
@@ -26,8 +27,8 @@ namespace Easy.MessageHub
         }
 
         /// <summary>
-        /// Every subscriber gets the message even when an earlier one throws; the failures are
-        /// thrown together afterwards.
+        /// Every subscriber gets the message even when an earlier one throws: a subscriber's failure
+        /// is written to the trace and does not reach the publisher.
         /// </summary>
         public void Publish<T>(T message)
         {
@@ -35,7 +36,6 @@ namespace Easy.MessageHub
             lock (_subscriptions)
                 handlers = _subscriptions.Where(s => s.Type.IsAssignableFrom(typeof(T))).Select(s => s.Action).ToList();
 
-            var errors = new List<Exception>();
             foreach (var handler in handlers)
             {
                 try
@@ -44,12 +44,9 @@ namespace Easy.MessageHub
                 }
                 catch (Exception e)
                 {
-                    errors.Add(e);
+                    Trace.TraceError($"A subscriber of {typeof(T).Name} failed: {e}");
                 }
             }
-
-            if (errors.Count > 0)
-                throw new AggregateException(errors);
         }
     }
 }
