@@ -194,8 +194,9 @@ namespace Solroto.ViewModel.ViewModels.Container
             var solrotoContainerBuildDirector = new SolrotoContainerBuildDirector();
             var solrotoContainer = solrotoContainerBuildDirector.Build(solrotoMeta.ContainerMeta, solrotoMeta.MountMeta, solrotoMeta.BackendMeta, solrotoContainerBuilder, this._solrotoDateTimeProvider, this._log);
             var securePassword = this._passwordMemoryProtectionService.GenerateDecryptedSecureString(passwordData);
-            // TotalSize is cast to ulong, so a negative size would wrap to a very large value.
-            solrotoContainer.Backend.CreateContainer((ulong)solrotoContainer.ContainerMeta.TotalSize, solrotoContainer.ContainerMeta.HasDynamicSize, securePassword, ProgressUpdate);
+            // TotalSize is held in megabytes and the backend takes bytes. It is cast to ulong, so a
+            // negative size would wrap to a very large value.
+            solrotoContainer.Backend.CreateContainer((ulong)solrotoContainer.ContainerMeta.TotalSize * 1024 * 1024, solrotoContainer.ContainerMeta.HasDynamicSize, securePassword, ProgressUpdate);
             return solrotoMeta;
         }
 
