@@ -96,6 +96,13 @@ namespace Solroto.ViewModel.ViewModels.Container.WizardPages
                 return Task.CompletedTask;
             }
 
+            // The safe's file is made at this path, so there must be one.
+            if (string.IsNullOrWhiteSpace(SafePath))
+            {
+                TransitionController?.CancelTransition(_translationService.GetTranslation("Solroto.Views.CreateContainerWizard.Validation.EmptyPath"));
+                return Task.CompletedTask;
+            }
+
             var solrotoMeta = new SolrotoMeta
                               {
                                   Id = Guid.NewGuid(),
