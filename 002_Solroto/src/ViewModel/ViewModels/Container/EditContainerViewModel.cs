@@ -424,11 +424,11 @@ public class EditContainerViewModel : SolrotoBaseViewModel
         ChooseSafePathCommand = new RelayCommand(_ =>
         {
             var defaultPath = _settingsService["DefaultSafePath"] as string;
-            // The save-file dialog result goes only into SafePath, and an empty or cancelled
-            // result simply overwrites it.
+            // The save-file dialog result goes into Path, the source the view shows and Save
+            // stores; an empty or cancelled result simply overwrites it.
             var result = _dialogService.ShowSaveFileDialog(defaultPath, string.Empty, _translationService.GetTranslation("Solroto.Services.DialogService.DefaultFileDialogFilter"));
 
-            SafePath = result;
+            Path = result;
         });
 
         ResetPasswordView();

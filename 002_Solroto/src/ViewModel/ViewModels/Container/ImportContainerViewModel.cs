@@ -313,7 +313,7 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
                 }
                 else
                 {
-                    _log?.Warn("Container ID not found in meta repo!");
+                    _log?.Warn("Container ID already in meta repo!");
                 }
             }
 
