@@ -425,10 +425,11 @@ public class EditContainerViewModel : SolrotoBaseViewModel
         {
             var defaultPath = _settingsService["DefaultSafePath"] as string;
             // The save-file dialog result goes into Path, the source the view shows and Save
-            // stores; an empty or cancelled result simply overwrites it.
+            // stores; a cancelled dialog (an empty result) leaves Path as it was.
             var result = _dialogService.ShowSaveFileDialog(defaultPath, string.Empty, _translationService.GetTranslation("Solroto.Services.DialogService.DefaultFileDialogFilter"));
 
-            Path = result;
+            if (!string.IsNullOrEmpty(result))
+                Path = result;
         });
 
         ResetPasswordView();
