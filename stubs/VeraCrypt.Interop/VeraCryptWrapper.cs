@@ -142,7 +142,7 @@ namespace VeraCrypt.Interop
         public int GetVersion() => 0x0126;
 
         public bool IsMountedVolume(string path) =>
-            MountedVolumes.Values.Contains(Path.GetFullPath(path), StringComparer.OrdinalIgnoreCase);
+            !string.IsNullOrEmpty(path) && MountedVolumes.Values.Contains(Path.GetFullPath(path), StringComparer.OrdinalIgnoreCase);
 
         public void Unmount(int driveIndex)
         {
