@@ -88,7 +88,7 @@ namespace Solroto.Tests
             Assert.Equal(expected, points);
         }
 
-        private class MetaList : IRepository<SolrotoMeta>
+        internal class MetaList : IRepository<SolrotoMeta>
         {
             private readonly List<SolrotoMeta> _items;
             public MetaList(params SolrotoMeta[] items) => _items = items.ToList();

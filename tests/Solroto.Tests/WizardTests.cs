@@ -1,12 +1,17 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Easy.MessageHub;
 using Solroto.Controls.Wizard.Controllers;
 using Solroto.Controls.Wizard.Models;
 using Solroto.Controls.Wizard.ViewModel.Interfaces;
+using Solroto.Core.Models.Meta;
+using Solroto.Mount.Commons.Models;
+using Solroto.Mount.Services.Vera;
 using Solroto.Services.MessageHub.Messages.Views.WizardViews;
 using Solroto.Services.Translation;
 using Solroto.ViewModel.ViewModels.Container.WizardPages;
+using Solroto.ViewModel.ViewModels.Dashboard;
 using Xunit;
 
 namespace Solroto.Tests
@@ -96,6 +101,23 @@ namespace Solroto.Tests
             page.PasswordChanged(TestFolder.Secure("secreT"));
             Assert.False(await controller.MoveTo(1));
             Assert.Equal("Please enter the password in both boxes.", controller.ErrorMessage);
+        }
+
+        [Fact]
+        public void NamePageOffersNoLetterOfASafeStoredSinceTheWizardWasLastOpened()
+        {
+            var hub = new MessageHub();
+            var repository = new MountTests.MetaList();
+            var page = new CreateContainerNameLocationPageViewModel(null, hub, null, null, new VeraMountPointService(null, repository), new TranslationService(null));
+            var letter = page.SelectedDriveLetter;
+
+            // Finish clears the pages before the new safe is stored with the letter they offered.
+            hub.Publish(new ClearCreateContainerWizardViews());
+            repository.Add(new SolrotoMeta { Id = Guid.NewGuid(), MountMeta = new MountMeta { MountPoint = letter } });
+            new FooterViewModel(null, hub).AddSafeCommand.Execute(null);
+
+            Assert.DoesNotContain(letter, page.AvailableDriveLetters);
+            Assert.NotEqual(letter, page.SelectedDriveLetter);
         }
     }
 }

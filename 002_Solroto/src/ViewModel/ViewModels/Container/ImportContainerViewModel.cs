@@ -219,6 +219,8 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
         this.MetaInformationGridVisibility = Visibility.Collapsed;
 
         ResetView();
+        // Opening the import view fetches the free letters again: a safe stored since then holds its letter.
+        Subscribe<ShowImportContainerWizard>(_ => FetchAllFreeDrives());
     }
 
     #region Methods

@@ -12,6 +12,7 @@ using Solroto.Mount.Commons.Interfaces;
 using Solroto.Services.Interfaces.Dialogs;
 using Solroto.Services.Interfaces.Settings;
 using Solroto.Services.Interfaces.Translation;
+using Solroto.Services.MessageHub.Messages.Containers;
 using Solroto.Services.MessageHub.Messages.Views.WizardViews;
 using Solroto.ViewModel.Base;
 using Solroto.ViewModel.Interfaces.Container.WizardPages;
@@ -45,6 +46,8 @@ namespace Solroto.ViewModel.ViewModels.Container.WizardPages
 
             ChooseSafePathCommand = new RelayCommand(_ => { ChooseSafePath(); });
             Subscribe<ClearCreateContainerWizardViews>(_ => ResetView());
+            // Opening the wizard fetches the free letters again: a safe stored since then holds its letter.
+            Subscribe<ShowCreateContainerWizard>(_ => FetchAllFreeDrives());
 
             ResetView();
         }
@@ -136,6 +139,11 @@ namespace Solroto.ViewModel.ViewModels.Container.WizardPages
         {
             SafeName = string.Empty;
             SafePath = string.Empty;
+            FetchAllFreeDrives();
+        }
+
+        private void FetchAllFreeDrives()
+        {
             AvailableDriveLetters = _mountPointService.GetAllAvailableMountPoints();
             SelectedDriveLetter = DriveHelper.GetHDDDriveLetter(AvailableDriveLetters, SelectedDriveLetter, _log);
         }
