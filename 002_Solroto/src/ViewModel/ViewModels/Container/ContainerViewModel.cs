@@ -266,7 +266,7 @@ namespace Solroto.ViewModel.ViewModels.Container
 
         private string GetToggleButtonText()
         {
-            return !IsMounted ? _translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.SlideButton.Close") : _translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.SlideButton.Open");
+            return IsMounted ? _translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.SlideButton.Close") : _translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.SlideButton.Open");
         }
 
 
