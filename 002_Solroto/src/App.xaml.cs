@@ -78,8 +78,10 @@ namespace Solroto
             var appFolder = ApplicationPathHelper.GetApplicationLocalAppDataPath(AppInformation);
             Settings = AppSettings.Load(Path.Combine(appFolder, "settings.json"));
             if (string.IsNullOrWhiteSpace(Settings.DefaultSafePath))
+            {
                 Settings.DefaultSafePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), StringConstants.DefaultSafeDirectory);
-            Directory.CreateDirectory(Settings.DefaultSafePath);
+                Directory.CreateDirectory(Settings.DefaultSafePath);
+            }
             Settings.Save();
 
             var log = new FileLog(Path.Combine(appFolder, "solroto.log"));
