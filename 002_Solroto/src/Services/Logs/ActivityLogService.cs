@@ -301,8 +301,8 @@ namespace Solroto.Services.Logs
                 using (var connection = OpenConnection())
                 using (var transaction = connection.BeginTransaction())
                 {
-                    connection.ExecuteAsync("DELETE FROM FileEvents");
-                    connection.ExecuteAsync("DELETE FROM ContainerEvents");
+                    connection.Execute("DELETE FROM FileEvents");
+                    connection.Execute("DELETE FROM ContainerEvents");
 
                     transaction.Commit();
 
