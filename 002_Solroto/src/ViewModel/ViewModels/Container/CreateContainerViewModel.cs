@@ -164,10 +164,17 @@ namespace Solroto.ViewModel.ViewModels.Container
             // Spawn new Task
             _ = Task.Factory.StartNew(() => ShowCreateContainerAsync(obj)).ContinueWith(solrotoMetaTask =>
             {
-                // Logging and storing run on the dispatcher after the build; Result rethrows if
-                // the build task faulted, so nothing is logged or stored then.
+                // Logging and storing run on the dispatcher after the build. A faulted build is
+                // logged as an error, nothing is stored, and the dashboard is shown again.
                 this._dispatcherService.BeginInvoke(() =>
                 {
+                    if (solrotoMetaTask.IsFaulted)
+                    {
+                        this._log?.Error("Error while creating the safe.", solrotoMetaTask.Exception);
+                        _ = this.Publish(new ShowDashboardView());
+                        return;
+                    }
+
                     this._messageHub.Publish(new LogContainerEvent(ContainerEventType.Create, solrotoMetaTask.Result.Id.ToString()));
                     this._solrotoMetaRepository.Add(solrotoMetaTask.Result);
                 });
@@ -180,12 +187,14 @@ namespace Solroto.ViewModel.ViewModels.Container
         /// </summary>
         private SolrotoMeta ShowCreateContainerAsync(ShowCreateContainerView obj)
         {
-            // Resets graphic and both bars first so a second run does not start from the previous
-            // run's values.
+            // Resets graphic, both bars and the speed sample first so a second run does not start
+            // from the previous run's values.
             this.SetSafeHeight(0);
             this.SetSafeMargin(0);
             this.SetOverallProgress(0, 100, string.Empty);
             this.SetOperationProgress(0, 100, string.Empty);
+            this._lastBytes = 0;
+            this._stopwatch.Restart();
 
             var solrotoMeta = obj.SolrotoMeta;
             var passwordData = obj.PasswordData;
@@ -317,8 +326,7 @@ namespace Solroto.ViewModel.ViewModels.Container
             var milliseconds = _stopwatch.Elapsed.TotalMilliseconds;
             if (milliseconds <= 0) milliseconds = 1000;
 
-            // Unsigned subtraction: if the position goes below the last sample, as when a new run
-            // starts while _lastBytes still holds the old end, the value wraps to a huge number.
+            // Unsigned subtraction: positions only grow within a run, and each run starts from 0.
             var currentBytes = currentSubTaskPosition - this._lastBytes;
             var speerBytesPerSecondRaw = currentBytes / (milliseconds / 1000);
             this._log?.Debug(string.Format("Speed | {0} | {1}", currentBytes, speerBytesPerSecondRaw));
@@ -328,8 +336,8 @@ namespace Solroto.ViewModel.ViewModels.Container
             // second and bytes written.
             var output = string.Format(message, percentage, speedInBytes.ToString() + @"/s", AbCommons.Helper.ByteSize.FromBytes(currentSubTaskPosition).ToString());
             _lastBytes = currentSubTaskPosition;
-            // Restarting here makes the next sample measure from this call, so the first sample of
-            // a run covers the time since the previous run's last sample.
+            // Restarting here makes the next sample measure from this call; the first sample of a
+            // run measures from the run's start.
             _stopwatch.Restart();
             return output;
         }
