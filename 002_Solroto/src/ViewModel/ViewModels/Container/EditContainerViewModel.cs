@@ -55,6 +55,11 @@ public class EditContainerViewModel : SolrotoBaseViewModel
     private SolrotoMeta _solrotoMeta;
 
     /// <summary>
+    /// A copy of the solrotoMeta as it was shown, which cancel puts back.
+    /// </summary>
+    private SolrotoMeta _uneditedMeta;
+
+    /// <summary>
     /// The <see cref="IMountPointService" />.
     /// </summary>
     private readonly IMountPointService _mountPointService;
@@ -90,7 +95,7 @@ public class EditContainerViewModel : SolrotoBaseViewModel
     
     /// <summary>
     /// Cancel Edit Command
-    /// Does nothing and returns to the <see cref="DashboardView"/>.
+    /// Undoes the changes and returns to the <see cref="DashboardView"/>.
     /// </summary>
     public ICommand CancelEditCommand { get; }
 
@@ -232,15 +237,14 @@ public class EditContainerViewModel : SolrotoBaseViewModel
                 _availableDriveLetters = GetAvailableDriveLetters();
                 // This writes through to _solrotoMeta.MountMeta.MountPoint, so merely reading the
                 // list can change the mount point of the container being edited.
-                SelectedDriveLetter = DriveHelper.GetHDDDriveLetter(AvailableDriveLetters, SelectedDriveLetter, _log);
+                SelectedDriveLetter = DriveHelper.GetHDDDriveLetter(_availableDriveLetters, SelectedDriveLetter, _log);
             }
 
             return _availableDriveLetters;
         }
 
-        // Assigning here does not raise PropertyChanged; a bound view only sees the new list after
-        // RefreshAllProperties or another explicit notification.
-        private set => _availableDriveLetters = value;
+        // Assigning here raises PropertyChanged, so a bound view shows the new list.
+        private set => SetProperty(ref _availableDriveLetters, value);
     }
 
     private ObservableCollection<string> GetAvailableDriveLetters()
@@ -484,7 +488,12 @@ public class EditContainerViewModel : SolrotoBaseViewModel
 
     private void UpdateMountPointList(SolrotoMeta obj)
     {
-        AvailableDriveLetters = GetAvailableDriveLetters();
+        // The edited container's own letter is added back, as on showing, so that the bound
+        // selection keeps it when the new list arrives.
+        var letters = GetAvailableDriveLetters();
+        if (SelectedDriveLetter != null && !letters.Contains(SelectedDriveLetter))
+            letters.Add(SelectedDriveLetter);
+        AvailableDriveLetters = letters;
     }
 
     /// <summary>
@@ -533,20 +542,22 @@ public class EditContainerViewModel : SolrotoBaseViewModel
             return;
         }
 
-        // The message's meta object is edited in place rather than copied. Changes made through
-        // the bound properties affect that shared instance even if the user cancels.
+        // The message's meta object is edited in place rather than copied; a copy is kept so that
+        // cancel can undo the changes made through the bound properties.
         _solrotoMeta = obj.SolrotoMeta;
+        _uneditedMeta = _solrotoMeta.Clone();
         
         ConvertSize(_solrotoMeta.ContainerMeta.TotalSize);
         
         ResetPasswordView();
         
-        // The container's current letter is usually mounted and so missing from the free list.
-        // Adding it back lets the drive-letter selection show it. This line runs the lazy getter
-        // first, which can reassign SelectedDriveLetter.
-        if (!AvailableDriveLetters.Contains(_solrotoMeta.MountMeta.MountPoint))
+        // The container's own letter is held by its stored record and so missing from the free
+        // list. The list is fetched afresh and the letter added back, so the drive-letter
+        // selection shows it; the lazy getter, which would pick another letter, does not run.
+        _availableDriveLetters = GetAvailableDriveLetters();
+        if (!_availableDriveLetters.Contains(_solrotoMeta.MountMeta.MountPoint))
         {
-            AvailableDriveLetters.Add(_solrotoMeta.MountMeta.MountPoint);
+            _availableDriveLetters.Add(_solrotoMeta.MountMeta.MountPoint);
         }
 
         RefreshAllProperties();
@@ -567,6 +578,9 @@ public class EditContainerViewModel : SolrotoBaseViewModel
     private void CancelEdit()
     {
         _log?.Info("[CMD] Cancelling edit...");
+        _solrotoMeta.ContainerMeta = _uneditedMeta.ContainerMeta;
+        _solrotoMeta.MountMeta = _uneditedMeta.MountMeta;
+        _solrotoMeta.BackendMeta = _uneditedMeta.BackendMeta;
         Publish(_showDashboardViewMessage);
     }
 
