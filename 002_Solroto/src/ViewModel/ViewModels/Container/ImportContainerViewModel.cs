@@ -246,6 +246,13 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
         {
             _log?.Info($"[CMD] Importing container '{SafeName}' from {SafePath} at {SelectedDriveLetter}...");
 
+            // Without an existing file there is nothing to import; the user is told, as on mounting.
+            if (!File.Exists(SafePath))
+            {
+                _dialogService.ShowMessagebox(_translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.General.CouldNotFindSafe.Title"), string.Format(_translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.General.CouldNotFindSafe.Content"), SafePath), MessageBoxButton.OK, AbGui.Controls.Dialogs.AbMessageBox.Enums.AbMessageBoxImage.Error);
+                return;
+            }
+
             // Start from an empty metadata model (no defaults/assumptions)
             var solrotoMeta = new SolrotoMeta()
                                {
@@ -265,8 +272,7 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
             solrotoMeta.MountMeta.ServiceId = Guid.Parse("95D3E767-480F-47D7-9951-0EF9109AABF2");
             solrotoMeta.BackendMeta.ServiceId = new Guid("BC2E337D-C484-49D6-B98A-3AD65BD79655");
             
-            // FileInfo.Length throws if SafePath does not name an existing file. The command does
-            // not check this first.
+            // The file was checked above, so FileInfo.Length can be read.
             var fileInfo = new FileInfo(SafePath);
             
             var conv = ByteSize.FromBytes(fileInfo.Length);
