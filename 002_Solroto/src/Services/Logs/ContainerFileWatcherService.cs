@@ -72,9 +72,8 @@ namespace Solroto.Services.Logs
 
         private void StartWatcher(StartWatcher msg)
         {
-            // When logging is disabled no watcher is created, and the stop handler below also
-            // returns early, so a watcher started while enabled stays active if logging is
-            // switched off before the stop.
+            // When logging is disabled no watcher is created. The stop handler below still stops a
+            // watcher started while logging was enabled.
             if (!IsEnabled)
                 return;
 
@@ -113,7 +112,7 @@ namespace Solroto.Services.Logs
 
         private void StopWatcher(StopWatcher msg)
         {
-            if (!IsEnabled)
+            if (!IsEnabled && !_fileWatchers.ContainsKey(msg.ContainerId))
                 return;
 
             lock (_lock)
