@@ -1,11 +1,17 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using Easy.MessageHub;
+using Solroto.Core.Models.Meta;
 using Solroto.Model;
 using Solroto.Mount.Factories;
 using Solroto.Mount.Commons.Models;
 using Solroto.Services.Encryption;
 using Solroto.Services.Encryption.Models;
+using Solroto.Services.Logs;
+using Solroto.Services.MessageHub.Messages.Containers;
 using Solroto.Services.Settings;
 using Solroto.Services.VeraCrypt;
 using Xunit;
@@ -42,6 +48,33 @@ namespace Solroto.Tests
             Assert.Throws<FileNotFoundException>(() => service.Read(folder.File("missing.json")));
             Assert.Throws<ArgumentException>(() => service.Read(" "));
             Assert.Throws<ArgumentException>(() => service.Write("", read));
+
+            // A missing parent folder is made; a corrupt file is an error, not an empty store.
+            var nested = Path.Combine(folder.Path, "sub", "passwords.json");
+            service.Write(nested, read);
+            Assert.Equal(new byte[] { 1, 2 }, service.Read(nested)[id].Password);
+            File.WriteAllText(path, "{ no json");
+            Assert.Throws<InvalidDataException>(() => service.Read(path));
+        }
+
+        [Fact]
+        public void WatcherStartedWhileLoggingWasOnStopsAfterLoggingIsSwitchedOff()
+        {
+            using var folder = new TestFolder();
+            // The watcher watches "<mount point>:\", here a folder of that name in the test folder.
+            Directory.CreateDirectory(folder.File("w:\\"));
+            var settings = new AppSettings { EnableActivityLogs = true };
+            var hub = new MessageHub();
+            var service = new ContainerFileWatcherService(null, hub, new SettingsService(null, settings));
+            var watchers = (IDictionary)typeof(ContainerFileWatcherService).GetField("_fileWatchers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+            var meta = new SolrotoMeta { Id = Guid.NewGuid(), MountMeta = new MountMeta { MountPoint = folder.File("w") } };
+
+            hub.Publish(new StartWatcher(meta));
+            Assert.Single(watchers);
+
+            settings.EnableActivityLogs = false;
+            hub.Publish(new StopWatcher(meta.Id.ToString()));
+            Assert.Empty(watchers);
         }
 
         [Fact]

@@ -33,10 +33,9 @@ namespace Solroto.Services.Encryption
         /// <exception cref="ArgumentException">Path \"" + filePath + "\" is invalid</exception>
         /// <exception cref="FileNotFoundException">File \"" + filePath + "\" doesn't exist.</exception>
         /// <exception cref="DirectoryNotFoundException">Directory \"" + filePath + "\" doesn't exist.</exception>
+        /// <exception cref="InvalidDataException">Could not read the password dictionary.</exception>
         public IDictionary<Guid, PasswordData> Read(string filePath)
         {
-            // Starts out empty, so a file that fails to parse yields an empty dictionary rather
-            // than null.
             Dictionary<Guid, PasswordData> passwords = new Dictionary<Guid, PasswordData>();
 
             // Validation runs before any I/O. Argument, missing-file and missing-root problems
@@ -52,8 +51,8 @@ namespace Solroto.Services.Encryption
             if (!Directory.Exists(Path.GetPathRoot(filePath)))
                 throw new DirectoryNotFoundException("Directory \"" + Path.GetPathRoot(filePath) + "\" doesn't exist.");
 
-            // Any read or parse failure is logged and swallowed. Callers cannot tell a corrupt
-            // file apart from an empty store.
+            // A read or parse failure is logged and thrown, so a corrupt file is never taken for
+            // an empty store that a later Write would overwrite.
             try
             {
                 _log?.Info("Loading stored passwords.");
@@ -64,7 +63,8 @@ namespace Solroto.Services.Encryption
             }
             catch (Exception ex)
             {
-                _log?.Error("Error while saving Password dictionary.", ex);
+                _log?.Error("Error while reading Password dictionary.", ex);
+                throw new InvalidDataException("Could not read the password dictionary.", ex);
             }
 
             return passwords;
@@ -86,19 +86,18 @@ namespace Solroto.Services.Encryption
             if (String.IsNullOrWhiteSpace(filePath))
                 throw new ArgumentException("Path \"" + filePath + "\" is invalid");
 
-            if (!Directory.Exists(filePath))
+            var directory = Path.GetDirectoryName(Path.GetFullPath(filePath));
+            if (!Directory.Exists(directory))
             {
                 try
                 {
-                    // Only the path root is created. A deeper parent directory that does not exist
-                    // will make WriteAllText fail, and that failure is reported as
-                    // InvalidOperationException.
-                    Directory.CreateDirectory(Path.GetPathRoot(filePath));
+                    // The file's parent directory is created with any missing directories above it.
+                    Directory.CreateDirectory(directory);
                 }
                 catch (Exception ex)
                 {
-                    _log?.Error("Could not create the directory \"" + Path.GetPathRoot(filePath) + "\"", ex);
-                    throw new IOException("Could not create directory \"" + Path.GetPathRoot(filePath) + "\"", ex);
+                    _log?.Error("Could not create the directory \"" + directory + "\"", ex);
+                    throw new IOException("Could not create directory \"" + directory + "\"", ex);
                 }
             }
 
