@@ -143,9 +143,9 @@ namespace Solroto.Services.Dialogs
             Action<PasswordEntered> passwordEnteredAction = new Action<PasswordEntered>(obj =>
             {
                 if (obj == null || obj.PasswordData == null)
-                    tcs.SetResult(false);
+                    tcs.TrySetResult(false);
                 else
-                    tcs.SetResult(true);
+                    tcs.TrySetResult(true);
             });
             // The handler is attached before publishing so that a PasswordEntered raised
             // synchronously by the view cannot be missed.
@@ -154,7 +154,8 @@ namespace Solroto.Services.Dialogs
             // Waits until some PasswordEntered message arrives. Any such message completes the
             // wait, not only one for this id.
             await tcs.Task;
-            // Detaching afterwards keeps later password entries from touching a completed task.
+            // Detaching afterwards keeps later password entries away; one that comes before is
+            // ignored by the completed task.
             PasswordGotEntered -= passwordEnteredAction;
         }
 

@@ -112,13 +112,11 @@ namespace Solroto.Services.Encryption
         public SecureString GetDecryptedSecureString(Guid id)
         {
             _log?.Debug(string.Format("Gets decrypted SecureString for {0}.", id));
-            // An unknown id throws KeyNotFoundException instead of returning null.
-            if (!_passwordEntropyDictionary.ContainsKey(id))
+            // An unknown id throws KeyNotFoundException instead of returning null; one lookup
+            // checks and fetches, so a Delete from another thread cannot come in between.
+            if (!_passwordEntropyDictionary.TryGetValue(id, out PasswordData passwordData))
                 throw new KeyNotFoundException(String.Format("Key {0} doesn't exist.", id));
 
-            // The result of TryGetValue is ignored. A Delete between the two lookups leaves
-            // passwordData null.
-            _passwordEntropyDictionary.TryGetValue(id, out PasswordData passwordData);
             return GenerateDecryptedSecureString(passwordData);
         }
 
@@ -132,10 +130,8 @@ namespace Solroto.Services.Encryption
         {
             _log?.Debug(string.Format("Gets PasswordData object for {0}.", id));
 
-            if (!_passwordEntropyDictionary.ContainsKey(id))
+            if (!_passwordEntropyDictionary.TryGetValue(id, out PasswordData passwordData))
                 throw new KeyNotFoundException(string.Format("Key {0} doesn't exist.", id));
-
-            _passwordEntropyDictionary.TryGetValue(id, out PasswordData passwordData);
 
             _log?.Debug(string.Format("PasswordData object for {0} retrieved.", id));
             return passwordData;
@@ -153,9 +149,10 @@ namespace Solroto.Services.Encryption
             // the protected password bytes change.
             PasswordData passwordData = GetEncryptedPasswordData(id);
             passwordData.Password = data.Protect(ByteArrayExtensions.Xor(passwordData.Entropy, _baseValues), SecureStringExtensions.DataProtectionScope.CurrentUser);
-            // The same object is mutated in place and stored back. Anyone holding this
-            // PasswordData, including clones, sees the new Password.
-            _passwordEntropyDictionary[id] = passwordData;
+            // The same object is mutated in place and stored back only while it is still stored,
+            // so an entry deleted meanwhile is not added again. Anyone holding this PasswordData,
+            // including clones, sees the new Password.
+            _passwordEntropyDictionary.TryUpdate(id, passwordData, passwordData);
 
             _log?.Debug(string.Format("PasswordData object for {0} updated.", id));
         }

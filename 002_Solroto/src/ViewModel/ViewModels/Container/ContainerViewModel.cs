@@ -196,6 +196,7 @@ namespace Solroto.ViewModel.ViewModels.Container
             if (obj.Id == _solrotoMeta.Id)
             {
                 SafeControl = SafeControlHelper.GetNewSafeInstanceByName(obj.ContainerMeta);
+                SafeControl.IsOpen = _isMounted;
             }
 
 

@@ -35,7 +35,7 @@ namespace Solroto.ViewModel.Mocks.ViewModels.Container
         }
 
         /// <inheritdoc />
-        public Guid Id => Guid.NewGuid();
+        public Guid Id { get; } = Guid.NewGuid();
 
         /// <inheritdoc />
         public ICommand MountContainerCommand { get; set; }
