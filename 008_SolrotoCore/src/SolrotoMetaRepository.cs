@@ -103,7 +103,8 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
                 _dirty = false;
             }
 
-            result = _solrotoMetas.AsQueryable();
+            // A copy of the set, so a caller enumerating it is not disturbed by a later Add.
+            result = _solrotoMetas.ToList().AsQueryable();
         }
 
         return result;
@@ -128,16 +129,21 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
 
     public void Update(SolrotoMeta item, bool suppressEvent = false)
     {
-        if (_dirty)
-            lock (_locky)
+        bool found;
+        lock (_locky)
+        {
+            if (_dirty)
             {
                 _solrotoMetas = SerializeFromFile();
                 _dirty = false;
             }
 
-        // This check runs outside the lock, so a change from another thread between here and
-        // Delete is not seen.
-        if (_solrotoMetas.Any(p => p.Id == item.Id))
+            // The check runs inside the lock, so the set is not enumerated while another thread
+            // changes it.
+            found = _solrotoMetas.Any(p => p.Id == item.Id);
+        }
+
+        if (found)
         {
             // Delete and Add each take the lock separately, so another reader can briefly see the
             // set without this record.
@@ -172,7 +178,7 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
     private void SerializeToFile()
     {
         _log?.Info($"Serializing {_solrotoMetas.Count} containers to: {CompletePath}");
-        Directory.CreateDirectory(Path.GetDirectoryName(CompletePath));
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(CompletePath)));
         File.WriteAllText(CompletePath, JsonSerializer.Serialize(_solrotoMetas));
     }
 
