@@ -27,7 +27,7 @@ public class WindowBlurEffect
         _blurBackgroundColor = ConvertColorToUint(backgroundColor);
 
         // Alpha comes from opacity shifted into the top byte, so only values 0 to 255 survive;
-        // higher bits shift out. Example: opacity 128, colour 0x112233 gives 0x80112233.
+        // higher bits shift out. Example: opacity 128, packed colour 0x332211 gives 0x80332211.
         var accent = new AccentPolicy
         {
             AccentState = accentState,
@@ -56,7 +56,8 @@ public class WindowBlurEffect
 
     private uint ConvertColorToUint(Color backgroundColor)
     {
-        // Packs as 0xRRGGBB, dropping alpha; red 0x11, green 0x22, blue 0x33 gives 0x112233.
-        return ((uint)(backgroundColor.R << 16 | backgroundColor.G << 8 | backgroundColor.B) & 0xFFFFFF);
+        // Packs as 0xBBGGRR, the order the accent gradient colour is read in, dropping alpha; red
+        // 0x11, green 0x22, blue 0x33 gives 0x332211.
+        return ((uint)(backgroundColor.B << 16 | backgroundColor.G << 8 | backgroundColor.R) & 0xFFFFFF);
     }
 }
