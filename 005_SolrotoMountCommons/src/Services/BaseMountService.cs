@@ -21,7 +21,7 @@ namespace Solroto.Mount.Commons.Services
         public abstract void Mount(IBackend backend, string mountName, SecureString password, MountUpdate mountUpdate, bool readOnly);
         public abstract void Unmount(IBackend backend);
 
-        public UserControl View { get; }
+        public UserControl View { get; protected set; }
 
         /// <summary>
         /// A null mountMeta is rejected here, so no derived service can be built without one.
