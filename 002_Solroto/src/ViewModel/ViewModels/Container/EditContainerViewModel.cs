@@ -488,8 +488,8 @@ public class EditContainerViewModel : SolrotoBaseViewModel
 
     private void UpdateMountPointList(SolrotoMeta obj)
     {
-        // The edited container's own letter is added back, as on showing, so that the bound
-        // selection keeps it when the new list arrives.
+        // The edited container's own letter is added back, so that the bound selection keeps it
+        // when the new list arrives.
         var letters = GetAvailableDriveLetters();
         if (SelectedDriveLetter != null && !letters.Contains(SelectedDriveLetter))
             letters.Add(SelectedDriveLetter);
@@ -552,13 +552,9 @@ public class EditContainerViewModel : SolrotoBaseViewModel
         ResetPasswordView();
         
         // The container's own letter is held by its stored record and so missing from the free
-        // list. The list is fetched afresh and the letter added back, so the drive-letter
+        // list. The list is fetched afresh with the letter added back, so the drive-letter
         // selection shows it; the lazy getter, which would pick another letter, does not run.
-        _availableDriveLetters = GetAvailableDriveLetters();
-        if (!_availableDriveLetters.Contains(_solrotoMeta.MountMeta.MountPoint))
-        {
-            _availableDriveLetters.Add(_solrotoMeta.MountMeta.MountPoint);
-        }
+        UpdateMountPointList(_solrotoMeta);
 
         RefreshAllProperties();
     }
