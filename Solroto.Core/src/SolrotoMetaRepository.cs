@@ -6,7 +6,6 @@ using System.Text.Json;
 using AbLog.Commons.Interfaces;
 using Solroto.Core.Commons.Storage.Interfaces;
 using Solroto.Core.Models.Meta;
-using Solroto.Helper.Converters;
 
 namespace Solroto.Core;
 
@@ -25,7 +24,7 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
     /// The lock is static, so all repository instances in the process share it, including ones that
     /// point at different files.
     /// </summary>
-    private static readonly object _locky = new();
+    private static readonly object _lock = new();
     private readonly IAbLog? _log;
     private HashSet<SolrotoMeta> _solrotoMetas = new();
     /// <summary>
@@ -46,14 +45,14 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
             return;
         }
 
-        _solrotoMetas = SerializeFromFile();
+        _solrotoMetas = DeserializeFromFile();
     }
 
     public string CompletePath { get; }
 
     public void Add(SolrotoMeta item, bool suppressEvent = false)
     {
-        lock (_locky)
+        lock (_lock)
         {
             _solrotoMetas.Add(item);
             SerializeToFile();
@@ -67,7 +66,7 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
 
     public void Delete(SolrotoMeta item, bool suppressEvent = false)
     {
-        lock (_locky)
+        lock (_lock)
         {
             _solrotoMetas.RemoveWhere(p => p.Id == item.Id);
             SerializeToFile();
@@ -82,7 +81,7 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
         // The record is fetched before removal so listeners get the stored object. If no record
         // matches the id, they get null.
         SolrotoMeta removed = GetById(id);
-        lock (_locky)
+        lock (_lock)
         {
             _solrotoMetas.RemoveWhere(p => p.Id == id);
             SerializeToFile();
@@ -94,47 +93,41 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
 
     public IQueryable<SolrotoMeta> GetAll()
     {
-        IQueryable<SolrotoMeta>? result = null;
-        lock (_locky)
+        lock (_lock)
         {
             if (_dirty)
             {
-                _solrotoMetas = SerializeFromFile();
+                _solrotoMetas = DeserializeFromFile();
                 _dirty = false;
             }
 
             // A copy of the set, so a caller enumerating it is not disturbed by a later Add.
-            result = _solrotoMetas.ToList().AsQueryable();
+            return _solrotoMetas.ToList().AsQueryable();
         }
-
-        return result;
     }
 
     public SolrotoMeta GetById(Guid id)
     {
-        SolrotoMeta? result = null;
-        lock (_locky)
+        lock (_lock)
         {
             if (_dirty)
             {
-                _solrotoMetas = SerializeFromFile();
+                _solrotoMetas = DeserializeFromFile();
                 _dirty = false;
             }
 
-            result = _solrotoMetas.SingleOrDefault(p => p.Id == id);
+            return _solrotoMetas.SingleOrDefault(p => p.Id == id);
         }
-
-        return result;
     }
 
     public void Update(SolrotoMeta item, bool suppressEvent = false)
     {
         bool found;
-        lock (_locky)
+        lock (_lock)
         {
             if (_dirty)
             {
-                _solrotoMetas = SerializeFromFile();
+                _solrotoMetas = DeserializeFromFile();
                 _dirty = false;
             }
 
@@ -149,7 +142,7 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
             // set without this record.
             Delete(item.Id, true);
             Add(item, true);
-            lock (_locky)
+            lock (_lock)
             {
                 SerializeToFile();
             }
@@ -163,13 +156,11 @@ public class SolrotoMetaRepository : IRepository<SolrotoMeta>
     }
 
 
-    private HashSet<SolrotoMeta> SerializeFromFile()
+    private HashSet<SolrotoMeta> DeserializeFromFile()
     {
         _log?.Info($"Deserializing containers from: {CompletePath}");
         var rawJson = File.ReadAllText(CompletePath);
 
-        var options = new JsonSerializerOptions();
-        options.Converters.Add(new ColorJsonConverter());
         var result = JsonSerializer.Deserialize<HashSet<SolrotoMeta>>(rawJson);
         _log?.Info($"Deserialized {result.Count} containers.");
         return result;

@@ -18,17 +18,17 @@ namespace Solroto.Mount.Services.Vera
     /// </summary>
     public class VeraMountPointService : IMountPointService
     {
-        private readonly IAbLog _cytaLin;
+        private readonly IAbLog _logger;
         private readonly IRepository<SolrotoMeta> _metaRepository;
 
         [DllImport("kernel32.dll", EntryPoint = "GetLogicalDrives", SetLastError = true)]
         internal static extern int GetLogicalDrives();
 
         public VeraMountPointService(
-            IAbLog cytaLin,
+            IAbLog logger,
             IRepository<SolrotoMeta> metaRepository)
         {
-            _cytaLin = cytaLin;
+            _logger = logger;
             _metaRepository = metaRepository;
         }
 
@@ -63,7 +63,7 @@ namespace Solroto.Mount.Services.Vera
             {
                 // On any failure the error is logged and a fixed list is returned, so callers
                 // always get a list and never an exception.
-                _cytaLin?.Error($"Could not load available drives.", e);
+                _logger?.Error("Could not load available drives.", e);
 
                 return new List<string>{"A","B"};
             }

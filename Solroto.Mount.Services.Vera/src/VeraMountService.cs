@@ -49,11 +49,11 @@ namespace Solroto.Mount.Services.Vera
             MountUpdate mountUpdate,
             bool readOnly)
         {
-            int mountPoint = ConvertLetterToInt(_mountMeta.MountPoint);
+            int driveIndex = ConvertLetterToInt(_mountMeta.MountPoint);
 
             // A missing or unusable letter makes the mount a silent no-op; nothing is logged or
             // thrown.
-            if (mountPoint == -1)
+            if (driveIndex == -1)
             {
                 return;
             }
@@ -61,7 +61,7 @@ namespace Solroto.Mount.Services.Vera
             // The plain password exists only inside this callback while the volume is mounted.
             password.UseDecryptedSecureString(pw =>
             {
-                _veraCrypt.Mount(backend.GetMetaInformation().Source, mountName, mountPoint, pw, mountUpdate,
+                _veraCrypt.Mount(backend.GetMetaInformation().Source, mountName, driveIndex, pw, mountUpdate,
                     readOnly);
             });
         }
@@ -94,15 +94,15 @@ namespace Solroto.Mount.Services.Vera
 
         public override void Unmount(IBackend backend)
         {
-            int mountPoint = ConvertLetterToInt(_mountMeta.MountPoint);
+            int driveIndex = ConvertLetterToInt(_mountMeta.MountPoint);
 
             // As with Mount, an unusable letter returns without unmounting anything.
-            if (mountPoint == -1)
+            if (driveIndex == -1)
             {
                 return;
             }
 
-            _veraCrypt.Unmount(mountPoint);
+            _veraCrypt.Unmount(driveIndex);
         }
     }
 }

@@ -62,9 +62,6 @@ namespace Solroto.Backend.Services.Vera.Operators
             throw new NotImplementedException();
         }
 
-        /// <summary>
-        /// New Service Method
-        /// </summary>
         public void Create(ulong sizeInBytes, bool dynamicSize, SecureString password, ProgressUpdate progressUpdate)
         {
             // All creation overloads end here, always targeting the path given at construction.
