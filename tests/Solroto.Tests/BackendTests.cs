@@ -33,7 +33,7 @@ namespace Solroto.Tests
             var backend = BuildBackend(path);
             var steps = new List<ProgressSubTasks>();
 
-            backend.CreateContainer(3 * 1024 * 1024, false, TestFolder.Secure("old"), (ProgressUpdate)(arg => steps.Add(arg.CurrentSubTask)));
+            backend.CreateContainer(3 * 1024 * 1024, false, TestFolder.Secure("old"), arg => steps.Add(arg.CurrentSubTask));
 
             Assert.Equal(3 * 1024 * 1024, new FileInfo(path).Length);
             Assert.Equal(ProgressSubTasks.INITIALIZE, steps[0]);

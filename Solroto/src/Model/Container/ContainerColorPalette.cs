@@ -10,12 +10,12 @@ namespace Solroto.Model.Container
         /// Each color is wrapped in its own new SolidColorBrush, so the four brushes can be changed
         /// separately.
         /// </summary>
-        public ContainerColorPalette(Color safeOutlineColorBrush, Color safeFootColorBrush, Color safeDoorColorBrush, Color safeHingesColorBrush)
+        public ContainerColorPalette(Color safeOutlineColor, Color safeFootColor, Color safeDoorColor, Color safeHingesColor)
         {
-            SafeOutlineColorBrush = new SolidColorBrush(safeOutlineColorBrush);
-            SafeFootColorBrush = new SolidColorBrush(safeFootColorBrush);
-            SafeDoorColorBrush = new SolidColorBrush(safeDoorColorBrush);
-            SafeHingesColorBrush = new SolidColorBrush(safeHingesColorBrush);
+            SafeOutlineColorBrush = new SolidColorBrush(safeOutlineColor);
+            SafeFootColorBrush = new SolidColorBrush(safeFootColor);
+            SafeDoorColorBrush = new SolidColorBrush(safeDoorColor);
+            SafeHingesColorBrush = new SolidColorBrush(safeHingesColor);
         }
 
         #endregion Public Constructors

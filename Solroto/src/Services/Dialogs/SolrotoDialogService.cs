@@ -133,7 +133,7 @@ namespace Solroto.Services.Dialogs
                 SolrotoMeta = solrotoMeta,
                 BackendMeta = backendMeta,
                 Id = id,
-                OnMountingFinishedCallback = cbm => { _log?.Info($"Finished mounting container: {cbm.ContainerMeta?.DisplayName}"); }
+                OnMountingFinishedCallback = mountedMeta => { _log?.Info($"Finished mounting container: {mountedMeta.ContainerMeta?.DisplayName}"); }
             };
 
             TaskCompletionSource<bool> tcs = new TaskCompletionSource<bool>();
@@ -211,10 +211,9 @@ namespace Solroto.Services.Dialogs
 
             // Recursion stops at a found panel, so panels nested inside another panel are not
             // collected.
-            if (parent is AbMessageBoxPanel)
+            if (parent is AbMessageBoxPanel panel)
             {
-                AbMessageBoxPanel child = (parent as AbMessageBoxPanel);
-                result.Add(child);
+                result.Add(panel);
                 return;
             }
 

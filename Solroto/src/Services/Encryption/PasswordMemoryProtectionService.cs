@@ -177,7 +177,7 @@ namespace Solroto.Services.Encryption
             _log?.Debug("Retrieving all PasswordData entries...");
             // Returns the live concurrent dictionary, not a snapshot. Writes through this
             // reference change the service state.
-            return (IDictionary<Guid, PasswordData>)_passwordEntropyDictionary;
+            return _passwordEntropyDictionary;
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using AbCommons.Models;
 using AbLog.Commons.Interfaces;
 using Autofac;
 using Solroto.Core.Commons.Providers.Interfaces;
+using Solroto.Model;
 using Solroto.Model.Enums;
 using Solroto.Model.Logs;
 using Solroto.Services.Base;
@@ -65,7 +66,7 @@ namespace Solroto.Services.Logs
             _dbConnectionFactory = dbConnectionFactory;
 
             var localAppDataFolder = ApplicationPathHelper.GetApplicationLocalAppDataPath(appInformation);
-            var dbLogFile = Path.Combine(localAppDataFolder, "activity.db");
+            var dbLogFile = Path.Combine(localAppDataFolder, StringConstants.ActivityLogDatabaseFileName);
             // Example: a local app data folder of C:\Data gives DataSource=C:\Data\activity.db.
             _dbConnectionString = $"DataSource={dbLogFile}";
         }

@@ -22,17 +22,17 @@ namespace Solroto.View.Views
         /// </summary>
         private void EnterPasswordTextBox_PasswordChanged(object sender, RoutedEventArgs e)
         {
-            var passwordBoy = sender as PasswordBox;
-            switch (passwordBoy.Name)
+            var passwordBox = sender as PasswordBox;
+            switch (passwordBox.Name)
             {
                 case "EnterOldPasswordTextBox":
-                    _changePasswordViewModel.PasswordChanged(passwordBoy.SecurePassword, PasswordType.OldPassword);
+                    _changePasswordViewModel.PasswordChanged(passwordBox.SecurePassword, PasswordType.OldPassword);
                     break;
                 case "EnterNewPasswordTextBox":
-                    _changePasswordViewModel.PasswordChanged(passwordBoy.SecurePassword, PasswordType.NewPassword);
+                    _changePasswordViewModel.PasswordChanged(passwordBox.SecurePassword, PasswordType.NewPassword);
                     break;
                 case "RepeatNewPasswordTextBox":
-                    _changePasswordViewModel.PasswordChanged(passwordBoy.SecurePassword, PasswordType.ReTypedPassword);
+                    _changePasswordViewModel.PasswordChanged(passwordBox.SecurePassword, PasswordType.ReTypedPassword);
                     break;
                 default:
                     break;
@@ -47,11 +47,11 @@ namespace Solroto.View.Views
                 // Cast to the concrete view model; any other DataContext type yields null and the
                 // subscription below throws.
                 _changePasswordViewModel = (DataContext as ChangePasswordViewModel);
-                _changePasswordViewModel.OnClearInput += MountViewModel_OnClearInput;
+                _changePasswordViewModel.OnClearInput += ChangePasswordViewModel_OnClearInput;
             }
         }
 
-        private void MountViewModel_OnClearInput()
+        private void ChangePasswordViewModel_OnClearInput()
         {
             // Clears all three boxes on the UI thread because the event may come from elsewhere.
             Application.Current.Dispatcher.BeginInvoke((System.Action)(() =>

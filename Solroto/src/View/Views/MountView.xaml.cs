@@ -26,9 +26,9 @@ namespace Solroto.View.Views
         /// </summary>
         private void EnterPasswordTextBox_PasswordChanged(object sender, RoutedEventArgs e)
         {
-            var passwordBoy = sender as PasswordBox;
+            var passwordBox = sender as PasswordBox;
 
-            _mountViewModel.PasswordChanged(passwordBoy.SecurePassword);
+            _mountViewModel.PasswordChanged(passwordBox.SecurePassword);
         }
 
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -13,6 +13,7 @@ using AbLog.Commons.Interfaces;
 using Solroto.Core.Commons.Providers.Interfaces;
 using Solroto.Core.Commons.Storage.Interfaces;
 using Solroto.Core.Models.Meta;
+using Solroto.Helper;
 using Solroto.Model.Container;
 using Solroto.Model.Enums;
 using Solroto.Services.Interfaces.DispatcherService;
@@ -41,7 +42,7 @@ public class DashboardViewModel : SolrotoBaseViewModel, IDashboardViewModel
 
         private const string MESSAGEBOX_DELETE_SAFE_TITLE = "Solroto.MessageBox.DeleteContainer.Title";
         private const string MESSAGEBOX_WRONG_VERACRYPT_VERSION_TITLE = "Solroto.MessageBox.WrongVeracryptVersion.Title";
-        private const string MESSAGEBOX_WRONG_VERACRPTY_VERSION_TEXT = "Solroto.MessageBox.WrongVeracryptVersion.Text";
+        private const string MESSAGEBOX_WRONG_VERACRYPT_VERSION_TEXT = "Solroto.MessageBox.WrongVeracryptVersion.Text";
         private readonly ObservableCollection<IContainerViewModel> _solrotoContainers;
         private readonly ITranslationService _translationService;
         private readonly IRepository<SolrotoMeta> _solrotoMetaRepository;
@@ -182,7 +183,7 @@ public class DashboardViewModel : SolrotoBaseViewModel, IDashboardViewModel
                     await _dialogService.ShowMessagebox(
                         _translationService.GetTranslation(MESSAGEBOX_WRONG_VERACRYPT_VERSION_TITLE),
                         string.Format(
-                            _translationService.GetTranslation(MESSAGEBOX_WRONG_VERACRPTY_VERSION_TEXT),
+                            _translationService.GetTranslation(MESSAGEBOX_WRONG_VERACRYPT_VERSION_TEXT),
                             obj.NeededVersionPlaintext));
 
                     _log?.Info($"Installed VeraCrypt version found. Raw version info: {obj.InstalledVersion}");
@@ -191,8 +192,8 @@ public class DashboardViewModel : SolrotoBaseViewModel, IDashboardViewModel
                     // so the user sees the reason before the app shuts down.
                     Publish(new CloseApplication
                     {
-                        NumericReason = 2,
-                        Reason = "The pre-installed VeraCrypt version is not compatible."
+                        NumericReason = FlowReasonHelper.FLOW_CLOSE_APPLICATION_WRONG_VERACRYPT_VERSION,
+                        Reason = FlowReasonHelper.FLOW_CLOSE_APPLICATION_WRONG_VERACRYPT_VERSION_TEXT
                     });
                 });
         }

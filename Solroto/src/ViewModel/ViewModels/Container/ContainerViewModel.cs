@@ -239,17 +239,17 @@ namespace Solroto.ViewModel.ViewModels.Container
 
         private string GetDisplayableMountPoint()
         {
-            var x = string.Empty;
+            var mountPoint = string.Empty;
 
             try
             {
-                x = _solrotoMeta.MountMeta.MountPoint ?? string.Empty;
+                mountPoint = _solrotoMeta.MountMeta.MountPoint ?? string.Empty;
 
-                if (!string.IsNullOrWhiteSpace(x))
+                if (!string.IsNullOrWhiteSpace(mountPoint))
                 {
                     // A mount point "E" becomes "(E:\)". An empty or whitespace value stays empty,
                     // so no brackets appear.
-                    x = $"({x}:\\)";
+                    mountPoint = $"({mountPoint}:\\)";
                 }
             }
             catch (Exception e)
@@ -257,7 +257,7 @@ namespace Solroto.ViewModel.ViewModels.Container
                 _log?.Error("Unable to read Mountpoint.", e);
             }
 
-            return x;
+            return mountPoint;
         }
 
         private string GetDisplayableContainerState()
@@ -358,19 +358,19 @@ namespace Solroto.ViewModel.ViewModels.Container
         {
 
 
-            var container = _solrotoMeta;
+            var solrotoMeta = _solrotoMeta;
 
-            var build = new SolrotoContainerBuilder();
+            var builder = new SolrotoContainerBuilder();
             var containerDirector = new SolrotoContainerBuildDirector();
-            var x2 = containerDirector.Build(container.ContainerMeta, container.MountMeta, container.BackendMeta, build, _dateTimeProvider, _log);
-            _log?.Info($"Unmounting container '{x2.ContainerMeta?.DisplayName}' from: {container.BackendMeta.Source}");
+            var solrotoContainer = containerDirector.Build(solrotoMeta.ContainerMeta, solrotoMeta.MountMeta, solrotoMeta.BackendMeta, builder, _dateTimeProvider, _log);
+            _log?.Info($"Unmounting container '{solrotoContainer.ContainerMeta?.DisplayName}' from: {solrotoMeta.BackendMeta.Source}");
             // The unmount event is logged and the watcher stop is published before the volume is
             // unmounted. Both happen even if the unmount then fails.
             _messageHub.Publish(new LogContainerEvent(ContainerEventType.Unmount, Id.ToString(), option));
 
 
             _messageHub.Publish(new StopWatcher(Id.ToString()));
-            x2.MountService.Unmount(x2.Backend);
+            solrotoContainer.MountService.Unmount(solrotoContainer.Backend);
 
 
             _log?.Info($"Done unmounting container.");
@@ -480,27 +480,27 @@ namespace Solroto.ViewModel.ViewModels.Container
 
         public void Mount()
         {
-            var container = _solrotoMeta;
+            var solrotoMeta = _solrotoMeta;
 
             // A missing container file is caught here, before any event is logged or a container
             // is built.
-            if (!File.Exists(container.BackendMeta.Source))
+            if (!File.Exists(solrotoMeta.BackendMeta.Source))
             {
                 // The message box is not awaited, so the method returns at once. Raising IsMounted
                 // lets a bound toggle fall back to the closed state.
-                _dialogService.ShowMessagebox(_translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.General.CouldNotFindSafe.Title"), string.Format(_translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.General.CouldNotFindSafe.Content"),container.BackendMeta.Source), MessageBoxButton.OK, AbGui.Controls.Dialogs.AbMessageBox.Enums.AbMessageBoxImage.Error);
+                _dialogService.ShowMessagebox(_translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.General.CouldNotFindSafe.Title"), string.Format(_translationService.GetTranslation("Solroto.Views.Dashboard.ContainerItem.General.CouldNotFindSafe.Content"),solrotoMeta.BackendMeta.Source), MessageBoxButton.OK, AbGui.Controls.Dialogs.AbMessageBox.Enums.AbMessageBoxImage.Error);
                 InvokePropertyChanged(nameof(IsMounted));
                 return;
             }
 
-            _log?.Info($"Attempting to mount container '{container.ContainerMeta.DisplayName}' from: {container.BackendMeta.Source}");
+            _log?.Info($"Attempting to mount container '{solrotoMeta.ContainerMeta.DisplayName}' from: {solrotoMeta.BackendMeta.Source}");
             // The mount attempt is logged before the outcome is known, so this event is recorded
             // even if the dialog later fails or is cancelled.
             _messageHub.Publish(new LogContainerEvent(ContainerEventType.Mount, Id.ToString(), ContainerEventOption.MountManually));
 
-            var build = new SolrotoContainerBuilder();
+            var builder = new SolrotoContainerBuilder();
             var containerDirector = new SolrotoContainerBuildDirector();
-            var x2 = containerDirector.Build(container.ContainerMeta, container.MountMeta, container.BackendMeta, build, _dateTimeProvider, _log);
+            var solrotoContainer = containerDirector.Build(solrotoMeta.ContainerMeta, solrotoMeta.MountMeta, solrotoMeta.BackendMeta, builder, _dateTimeProvider, _log);
 
             SecureString? password = null;
 
@@ -520,7 +520,7 @@ namespace Solroto.ViewModel.ViewModels.Container
             // before mounting ends, and exceptions inside the task are not observed here.
             Task.Factory.StartNew(() => 
             {
-                this.ThreadedMount(this, container, x2, container.BackendMeta, password);
+                this.ThreadedMount(this, solrotoMeta, solrotoContainer, solrotoMeta.BackendMeta, password);
             });
         }
 

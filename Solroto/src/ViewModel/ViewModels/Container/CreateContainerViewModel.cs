@@ -162,7 +162,7 @@ namespace Solroto.ViewModel.ViewModels.Container
             this.SafeIcon = SafeControlHelper.GetNewSafeInstanceByName(obj?.SolrotoMeta?.ContainerMeta);
 
             // Spawn new Task
-            _ = Task.Factory.StartNew(() => ShowCreateContainerAsync(obj)).ContinueWith(solrotoMetaTask =>
+            _ = Task.Factory.StartNew(() => CreateContainer(obj)).ContinueWith(solrotoMetaTask =>
             {
                 // Logging and storing run on the dispatcher after the build. A faulted build is
                 // logged as an error, nothing is stored, and the dashboard is shown again.
@@ -185,7 +185,7 @@ namespace Solroto.ViewModel.ViewModels.Container
         /// Runs on a worker thread and blocks until the backend finishes; progress reaches the UI
         /// only through ProgressUpdate.
         /// </summary>
-        private SolrotoMeta ShowCreateContainerAsync(ShowCreateContainerView obj)
+        private SolrotoMeta CreateContainer(ShowCreateContainerView obj)
         {
             // Resets graphic, both bars and the speed sample first so a second run does not start
             // from the previous run's values.
@@ -328,10 +328,10 @@ namespace Solroto.ViewModel.ViewModels.Container
 
             // Unsigned subtraction: positions only grow within a run, and each run starts from 0.
             var currentBytes = currentSubTaskPosition - this._lastBytes;
-            var speerBytesPerSecondRaw = currentBytes / (milliseconds / 1000);
-            this._log?.Debug(string.Format("Speed | {0} | {1}", currentBytes, speerBytesPerSecondRaw));
+            var speedBytesPerSecondRaw = currentBytes / (milliseconds / 1000);
+            this._log?.Debug(string.Format("Speed | {0} | {1}", currentBytes, speedBytesPerSecondRaw));
 
-            var speedInBytes = AbCommons.Helper.ByteSize.FromBytes(speerBytesPerSecondRaw);
+            var speedInBytes = AbCommons.Helper.ByteSize.FromBytes(speedBytesPerSecondRaw);
             // The translated message must accept three format arguments: fraction, speed per
             // second and bytes written.
             var output = string.Format(message, percentage, speedInBytes.ToString() + @"/s", AbCommons.Helper.ByteSize.FromBytes(currentSubTaskPosition).ToString());

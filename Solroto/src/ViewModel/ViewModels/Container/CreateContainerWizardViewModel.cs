@@ -82,12 +82,12 @@ namespace Solroto.ViewModel.ViewModels.Container
         /// Expects a TransitionContext whose SharedContext holds "SolrotoMeta" and "PasswordData";
         /// a missing or mistyped entry makes these casts null and the Clone calls throw.
         /// </summary>
-        public void CreateContainer(object transitionContext)
+        public void CreateContainer(object parameter)
         {
             this._log?.Info("[CMD] Finishing wizard...");
-            var transitionContext2 = transitionContext as TransitionContext;
-            var solrotoMeta = transitionContext2.SharedContext["SolrotoMeta"] as SolrotoMeta;
-            var passwordData = transitionContext2.SharedContext["PasswordData"] as PasswordData;
+            var transitionContext = parameter as TransitionContext;
+            var solrotoMeta = transitionContext.SharedContext["SolrotoMeta"] as SolrotoMeta;
+            var passwordData = transitionContext.SharedContext["PasswordData"] as PasswordData;
 
             // Clones are sent so clearing the wizard views afterwards does not touch the data the
             // progress screen uses.

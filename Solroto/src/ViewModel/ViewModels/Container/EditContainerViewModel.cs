@@ -563,9 +563,9 @@ public class EditContainerViewModel : SolrotoBaseViewModel
     {
         // TotalSize is stored in megabytes, so it is multiplied by 1024 twice to get bytes. For
         // example, 2048 gives 2147483648 bytes, which shows as 2 and "GB".
-        var conversionService = new ByteSize(totalSize * 1024 * 1024);
-        Size = conversionService.LargestWholeNumberValue;
-        SelectedUnit = conversionService.LargestWholeNumberSymbol;
+        var byteSize = new ByteSize(totalSize * 1024 * 1024);
+        Size = byteSize.LargestWholeNumberValue;
+        SelectedUnit = byteSize.LargestWholeNumberSymbol;
     }
 
     /// <summary>

@@ -110,7 +110,7 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
     private string _selectedDriveLetter;
         private IList<string> _availableDriveLetters;
         private string _safePath;
-        private Visibility _metaInformationGridVisiblity;
+        private Visibility _metaInformationGridVisibility;
         private string _safeName;
 
         #endregion
@@ -125,8 +125,8 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
 
     public Visibility MetaInformationGridVisibility
     {
-        get => _metaInformationGridVisiblity;
-        private set => SetProperty(ref _metaInformationGridVisiblity, value);
+        get => _metaInformationGridVisibility;
+        private set => SetProperty(ref _metaInformationGridVisibility, value);
     }
 
         /// <summary>
@@ -275,10 +275,10 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
             // The file was checked above, so FileInfo.Length can be read.
             var fileInfo = new FileInfo(SafePath);
             
-            var conv = ByteSize.FromBytes(fileInfo.Length);
+            var fileSize = ByteSize.FromBytes(fileInfo.Length);
             // TotalSize is kept in whole megabytes, matching the Edit view's conversion. For
             // example, a 1.5 MB file is truncated to 1.
-            solrotoMeta.ContainerMeta.TotalSize = (long)conv.MegaBytes;
+            solrotoMeta.ContainerMeta.TotalSize = (long)fileSize.MegaBytes;
 
             var builder = new SolrotoContainerBuilder();
             var director = new SolrotoContainerBuildDirector();
@@ -289,20 +289,20 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
             _messageHub.Publish(new LogContainerEvent(ContainerEventType.Import, solrotoMeta.Id.ToString(),
                 ContainerEventOption.Default));
 
-            void OnMounted(SolrotoMeta cbm)
+            void OnMounted(SolrotoMeta mountedMeta)
             {
-                _log?.Info("Finished mounting container: " + cbm.ContainerMeta?.DisplayName);
+                _log?.Info("Finished mounting container: " + mountedMeta.ContainerMeta?.DisplayName);
 
                 // The repository add and the explorer launch happen only the first time this Id is
                 // seen. A repeated mount callback for the same Id only logs a warning.
-                if (_solrotoMetaRepository.GetById(cbm.Id) == null)
+                if (_solrotoMetaRepository.GetById(mountedMeta.Id) == null)
                 {
                     // The repository add is marshalled through the dispatcher because OnItemAdded
                     // handlers update bound UI collections. The add is queued, so the explorer
                     // window may open before the entry exists.
                     _dispatcherService.BeginInvoke(() =>
                     {
-                        _solrotoMetaRepository.Add(cbm);
+                        _solrotoMetaRepository.Add(mountedMeta);
                     });
 
                     try
@@ -311,7 +311,7 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
                         // The catch below turns that into a log entry.
                         if ((bool)_settingsService.Get("showexplorer"))
                         {
-                            _dialogService.LaunchExplorerWindow(cbm.MountMeta.MountPoint);
+                            _dialogService.LaunchExplorerWindow(mountedMeta.MountMeta.MountPoint);
                         }
                     }
                     catch (Exception exception)
@@ -339,9 +339,7 @@ public class ImportContainerViewModel : SolrotoBaseViewModel
             _log?.Info("[CMD] Browsing for Safe path...");
 
             var defaultPath = _settingsService["DefaultSafePath"] as string;
-            var result = _dialogService.ShowOpenFileDialog(defaultPath, _translationService.GetTranslation("Solroto.Services.DialogService.DefaultFileDialogFilter"));
-
-            SafePath = result;
+            SafePath = _dialogService.ShowOpenFileDialog(defaultPath, _translationService.GetTranslation("Solroto.Services.DialogService.DefaultFileDialogFilter"));
         }
 
     /// <summary>
